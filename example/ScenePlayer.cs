@@ -230,8 +230,7 @@ Result.cont + Collider2D",
         {
             foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
             {
-                bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField));
-                if (serialized && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
+                if (Serialized(f)
                     && New(f.FieldType, owner, path + f.Name, f.GetValue(target), 10) is object value)
                 {
                     f.SetValue(target, value);
@@ -240,10 +239,14 @@ Result.cont + Collider2D",
         }
     }
 
+    static bool Serialized(FieldInfo f) =>
+        (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))
+        && !typeof(Delegate).IsAssignableFrom(f.FieldType);
+
     /// <summary>
     /// The value that Unity's loader would give a field, or null where it keeps the one it has.
     /// </summary>
-    object New(Type type, string owner, string path, object current, int count)
+    object New(Type type, string owner, string path, object current, int count, bool isitem = false)
     {
         if (current != null && (current as IList)?.Count != 0)
         {
@@ -261,7 +264,7 @@ Result.cont + Collider2D",
         }
         if (typeof(Component).IsAssignableFrom(type))
         {
-            MonoBehaviour existing = IsScript(type) ? scripts.Values.FirstOrDefault(type.IsInstanceOfType) : null;
+            MonoBehaviour existing = IsScript(type) && !isitem ? scripts.Values.FirstOrDefault(type.IsInstanceOfType) : null;
             if (existing != null)
             {
                 return existing;
@@ -280,7 +283,7 @@ Result.cont + Collider2D",
             IList list = type.IsArray ? Array.CreateInstance(element, n) : (IList)Activator.CreateInstance(type);
             for (int i = 0; i < n; i++)
             {
-                object item = element == typeof(Sprite) ? new Sprite { name = path + "[" + i + "]" } : New(element, owner, path + "[" + i + "]", null, count);
+                object item = element == typeof(Sprite) ? new Sprite { name = path + "[" + i + "]" } : New(element, owner, path + "[" + i + "]", null, count, true);
                 if (type.IsArray)
                 {
                     list[i] = item;
@@ -410,6 +413,10 @@ Result.cont + Collider2D",
                 case "set":
                     string[] set = rest.Split(' ', 2);
                     Resolve(set[0], out object holder, out FieldInfo field);
+                    if (!Serialized(field))
+                    {
+                        throw new ArgumentException(set[0] + " is not a serialized value");
+                    }
                     field.SetValue(holder, Convert(set.Length > 1 ? set[1] : string.Empty, field.FieldType));
                     break;
                 case "mouse":
