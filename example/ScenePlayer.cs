@@ -187,7 +187,7 @@ Result.cont + Collider2D",
             if (made[0] is GameManager)
             {
                 table = new[] { "ui.tool.top.obj", "ui.tool.action.obj", "ui.tool.move.obj", "ui.tool.move.btn_center", "up_screen.blocker", "screen.blocker" }
-                    .Select(path => lines[0].Split(' ')[0] + "." + path + " off").Concat(table);
+                    .Select(path => made[0].GetType().Name + "." + path + " off").Concat(table);
             }
             foreach (string line in table)
             {
@@ -230,8 +230,7 @@ Result.cont + Collider2D",
         {
             foreach (FieldInfo f in t.GetFields(Members | BindingFlags.DeclaredOnly))
             {
-                if (Serialized(f)
-                    && New(f.FieldType, owner, path + f.Name, f.GetValue(target), 10) is object value)
+                if (Serialized(f) && New(f.FieldType, owner, path + f.Name, f.GetValue(target), 10) is object value)
                 {
                     f.SetValue(target, value);
                 }

@@ -105,10 +105,6 @@ namespace UnityEngine
 
         public bool isDone => request.IsCompleted;
 
-        public string error => request.IsCompleted && !request.IsCompletedSuccessfully ? request.Exception?.GetBaseException().Message ?? "cancelled" : null;
-
-        public string text => request.IsCompletedSuccessfully ? request.Result : string.Empty;
-
         object IEnumerator.Current => null;
 
         bool IEnumerator.MoveNext() => !isDone;
