@@ -181,7 +181,7 @@ Result.cont + Collider2D",
             unwired.Clear();
             status = null;
             string[] lines = Scenes[scene].Split('\n').Select(l => l.Trim()).ToArray();
-            List<MonoBehaviour> made = lines[0].Split(' ').Select(name => (MonoBehaviour)Add(new GameObject(name), FindType(name))).ToList();
+            List<MonoBehaviour> made = lines[0].Split(' ').Select(name => (MonoBehaviour)Add(new GameObject(name), FindType(name), false)).ToList();
             made.ForEach(Fill);
             IEnumerable<string> table = lines.Skip(1);
             if (made[0] is GameManager)
@@ -208,12 +208,19 @@ Result.cont + Collider2D",
     static bool IsScript(Type type) =>
         type.IsSubclassOf(typeof(MonoBehaviour)) && type.Namespace == null && !plugins.Any(p => p.IsAssignableFrom(type));
 
-    Component Add(GameObject obj, Type type)
+    /// <summary>
+    /// Adds the component; a script is registered in the scene and, with fill, filled.
+    /// </summary>
+    Component Add(GameObject obj, Type type, bool fill = true)
     {
         Component component = obj.AddComponent(type);
         if (component is MonoBehaviour mb && IsScript(type))
         {
             scripts.TryAdd(type.Name, mb);
+            if (fill)
+            {
+                Fill(mb);
+            }
         }
         return component;
     }
@@ -268,12 +275,7 @@ Result.cont + Collider2D",
             {
                 return existing;
             }
-            Component made = Add(new GameObject(path), type);
-            if (made is MonoBehaviour script && IsScript(type))
-            {
-                Fill(script);
-            }
-            return made;
+            return Add(new GameObject(path), type);
         }
         Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
         if (element != null)
@@ -317,11 +319,7 @@ Result.cont + Collider2D",
                 field.SetValue(holder, New(field.FieldType, w[0].Split('.')[0] + ".", w[0].Substring(w[0].IndexOf('.') + 1), null, int.Parse(w[2])));
                 break;
             case "+":
-                Component added = Add(target as GameObject ?? ((Component)target).gameObject, FindType(w[2]));
-                if (added is MonoBehaviour script && IsScript(script.GetType()))
-                {
-                    Fill(script);
-                }
+                Add(target as GameObject ?? ((Component)target).gameObject, FindType(w[2]));
                 break;
             case "->":
                 string[] call = w[2].Split('.');
