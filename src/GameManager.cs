@@ -232,7 +232,16 @@ public class GameManager : MonoBehaviour
     public void LocationMove(string screen_name)
     {
         screen.now = int.Parse(screen_name.Substring("Screen_".Length));
-        LocationEvent(screen.now);
+        StartCoroutine(ILocationEvent(screen.now));
+    }
+
+    /// <summary>
+    /// Runs LocationEvent one frame later, on the way between the two screens.
+    /// </summary>
+    IEnumerator ILocationEvent(int screen_num)
+    {
+        yield return null;
+        LocationEvent(screen_num);
     }
 
     public virtual void LocationEvent(int screen_num)

@@ -64,8 +64,7 @@ public class InputSt06 : MonoBehaviour {
             // every button and unlocks after about 0.7 s.
             if (pushes.Count == answers.Count) {
                 if (MyExtention.ListEqual(pushes, answers)) {
-                    // isclear is never set here, so the colliders stay off only because the
-                    // success branch does not turn them back on.
+                    isclear = true;
                     okevent.Invoke();
                 } else {
                     mana.TextShow("共通セリフ", 4);

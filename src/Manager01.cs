@@ -117,8 +117,8 @@ public class Manager01 : GameManager
     public override void BackBtnAction()
     {
         base.BackBtnAction();
-        // else-if: the move to Screen_05 raises clearcnt to 3 through LocationEvent, so one back
-        // press runs only one step.
+        // The checks are separate ifs, not else-if, but the first one leaves clearcnt at 2, so one
+        // back press never runs both.
         if (clearcnt == 1)
         {
             clearcnt++;
@@ -128,7 +128,7 @@ public class Manager01 : GameManager
         }
 
 
-        else if (clearcnt == 3)
+        if (clearcnt == 3)
         {
             AudioController.StopMusic(1);
             clearcnt++;

@@ -35,9 +35,8 @@ public class Name_KeyBoard : MonoBehaviour
 			input_text = input_text.TrimEnd( '\n', ' ', '　' );
 		}
 
-		// Null only when no text was ever typed; then "名無し" is stored. Empty text after trimming
-		// is stored as it is.
-		if(input_text != null)
+		// When no text was typed, or it is empty after trimming, "名無し" is stored.
+		if(!string.IsNullOrEmpty(input_text))
 		{
 			PlayerPrefs.SetString("キャラ名", input_text);
 		}

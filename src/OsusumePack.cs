@@ -12,6 +12,7 @@ public class OsusumePack : MonoBehaviour
 	UIBasicSprite sprite;
 	private bool view_stat;
 	private bool autoshow;
+	[SerializeField]
 	private int rate;
 	private string installed;
 

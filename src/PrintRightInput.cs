@@ -36,9 +36,7 @@ public class PrintRightInput : MonoBehaviour {
                                     if (!marus[5].enabled) {
                                         isclear = true;
                                         for (int i = 0; i < starcols.Count; i++) {
-                                            // These colliders are enabled here, not disabled,
-                                            // unlike in the other input puzzles.
-                                            starcols[i].enabled = true;
+                                            starcols[i].enabled = false;
                                         }
                                         okevent.Invoke();
                                     }
