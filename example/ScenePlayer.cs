@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using ActPackageAPI;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -19,7 +18,7 @@ public class ScenePlayer
     static readonly Type[] plugins =
     {
         typeof(UILabel), typeof(UIInput), typeof(UIBasicSprite), typeof(UITweener), typeof(WebViewObject),
-        typeof(UniWebView), typeof(InstallCheckPlugin)
+        typeof(UniWebView)
     };
 
     /// <summary>
@@ -156,6 +155,7 @@ Result.cont + Collider2D",
         {
             player.Command(line);
         }
+        WWW.Finish();
         return 0;
     }
 
@@ -186,7 +186,7 @@ Result.cont + Collider2D",
             IEnumerable<string> table = lines.Skip(1);
             if (made[0] is GameManager)
             {
-                table = new[] { "ui.tool.top.obj", "ui.tool.action.obj", "ui.tool.move.obj", "ui.tool.move.btn_center", "up_screen.blocker", "screen.blocker" }
+                table = new[] { "ui.tool.action.obj", "ui.tool.move.obj", "ui.tool.move.btn_center", "up_screen.blocker", "screen.blocker" }
                     .Select(path => made[0].GetType().Name + "." + path + " off").Concat(table);
             }
             foreach (string line in table)
@@ -404,7 +404,7 @@ Result.cont + Collider2D",
                 case "wait":
                     for (int i = 1; i < Math.Round(float.Parse(rest) / Engine.FrameTime); i++)
                     {
-                        Engine.Frame();
+                        Frame();
                     }
                     break;
                 case "set":
@@ -429,7 +429,7 @@ Result.cont + Collider2D",
                     break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is NullReferenceException || e is IndexOutOfRangeException || e is KeyNotFoundException)
+        catch (Exception e)
         {
             Console.WriteLine("? " + line + ": " + e.Message);
         }
@@ -453,8 +453,8 @@ Result.cont + Collider2D",
     }
 
     /// <summary>
-    /// Calls a public method of the scene's script of that type, or a static one, as a tapped
-    /// button would. One parameter takes the rest of the line; more take its words.
+    /// Calls a public method of the scene's script of that type, as a tapped button would. One
+    /// parameter takes the rest of the line; more take its words.
     /// </summary>
     void Call(string target, string arg)
     {
@@ -463,23 +463,23 @@ Result.cont + Collider2D",
         {
             throw new ArgumentException("commands: <Script>.<Method> [arg], wait <seconds>, set <path> <value>, mouse down|move|up <x> <y>");
         }
-        scripts.TryGetValue(target.Substring(0, dot), out MonoBehaviour script);
-        Type type = script?.GetType() ?? FindType(target.Substring(0, dot));
-        MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == target.Substring(dot + 1) && (script != null || m.IsStatic))
-            ?? throw new ArgumentException("no public method " + target.Substring(dot + 1) + " in " + type.Name);
+        if (!scripts.TryGetValue(target.Substring(0, dot), out MonoBehaviour script))
+        {
+            throw new ArgumentException("no script " + target.Substring(0, dot) + " in this scene");
+        }
+        MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == target.Substring(dot + 1))
+            ?? throw new ArgumentException("no public method " + target.Substring(dot + 1) + " in " + script.GetType().Name);
         ParameterInfo[] ps = method.GetParameters();
         string[] words = arg == null ? new string[0] : ps.Length == 1 ? new[] { arg } : arg.Split(' ');
         object[] args = new object[ps.Length];
         for (int i = 0; i < ps.Length; i++)
         {
-            bool rest = ps[i].IsDefined(typeof(ParamArrayAttribute));
-            args[i] = rest ? Convert(string.Join(",", words.Skip(i)), ps[i].ParameterType)
-                : i < words.Length ? Convert(words[i], ps[i].ParameterType)
+            args[i] = i < words.Length ? Convert(words[i], ps[i].ParameterType)
                 : ps[i].HasDefaultValue ? ps[i].DefaultValue
                 : throw new ArgumentException(target + " takes " + ps.Length + " argument(s)");
         }
         object result = Engine.Guard(() => method.Invoke(script, args));
-        if (method.ReturnType != typeof(void) && !(result is IEnumerator))
+        if (method.ReturnType != typeof(void))
         {
             Console.WriteLine(target + " returns " + result);
         }

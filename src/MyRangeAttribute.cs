@@ -5,12 +5,7 @@ using UnityEngine;
 /// </summary>
 public class MyRangeAttribute : PropertyAttribute
 {
-    public readonly int min;
-    public readonly int max;
-
     public MyRangeAttribute(int min, int max)
     {
-        this.min = min;
-        this.max = max;
     }
 }

@@ -80,24 +80,17 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    protected abstract void Sample(float at);
+    protected virtual void Sample(float at)
+    {
+    }
 }
 
 public class TweenAlpha : UITweener
 {
-    public float from;
-    public float to = 1f;
-    public float value;
-
-    protected override void Sample(float at) => value = from + (to - from) * at;
 }
 
 public class TweenPosition : UITweener
 {
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void Sample(float at) => transform.localPosition = Vector3.Lerp(from, to, at);
 }
 
 public class TweenRotation : UITweener

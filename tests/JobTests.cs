@@ -15,10 +15,10 @@ public class JobTests
             .Shows("ui.tool.move.obj on", "[items: 0 duck | up: duck | screen: 0]");
     }
 
-    [Fact]
-    public void Stage01IsPlayedToItsClear()
-    {
-        new Play("Stage01", @"wait 2
+    /// <summary>
+    /// Stage01 up to the back press that moves to Screen_05 and shows its ending text.
+    /// </summary>
+    internal const string Stage01ToItsEndingText = @"wait 2
 Manager01.BackBtnAction
 Manager01.OnUpBottleGreen
 Manager01.BackBtnAction
@@ -37,14 +37,19 @@ Manager01.OnKaidan
 Manager01.OnItemBtn 0
 Manager01.OnUpTsuta
 wait 2
-Manager01.BackBtnAction
-Manager01.BackBtnAction
-wait 2")
-            .Shows("[items: - | up: Up_Scr01_GreenBottle | screen: 0]", "st01up.drawer on",
+Manager01.BackBtnAction";
+
+    [Fact]
+    public void Stage01IsPlayedToItsClear()
+    {
+        new Play("Stage01", Stage01ToItsEndingText)
+            .Shows("[items: - | up: Up_Scr01_GreenBottle | screen: 0]", "sound lock_open_01", "[items: - | up: - | screen: 0]", "st01up.drawer on",
                 "[items: 0 small_item_scissors_u | up: Up_Scr02_Stairs_Ivy | screen: 0]", "sound scissors_cut",
                 "st01.tsuta2 on", "ui.text = \"ステージ01セリフ 13\"",
-                "ui.text = \"ステージ01セリフ 15\"", "[items: - | up: Up_Text | screen: 5]", "music stops",
-                Cleared("Stage01"), "PlayerPrefs Stage01クリア = クリア", "scene Title");
+                "ui.text = \"ステージ01セリフ 15\"", "[items: - | up: Up_Text | screen: 5]")
+            .Lacks("music stops")
+            .Do("Manager01.BackBtnAction\nwait 2")
+            .Shows("ui.text = \"ステージ01セリフ 15\"", "music stops", Cleared("Stage01"), "PlayerPrefs Stage01クリア = クリア", "scene Title");
     }
 
     [Fact]
@@ -137,7 +142,7 @@ wait 2")
     [Fact]
     public void Stage04IsPlayedToItsClear()
     {
-        new Play("Stage04", @"wait 2
+        Play play = new Play("Stage04", @"wait 2
 Manager04.BackBtnAction
 AbacusMove.OnRod1
 Manager04.OnItemPencil
@@ -157,8 +162,9 @@ Manager04.BackBtnAction
 Manager04.OnPrintRight
 PrintRightInput.OnBtn 0
 PrintRightInput.OnBtn 3
-PrintRightInput.OnBtn 6
-Manager04.BackBtnAction
+PrintRightInput.OnBtn 6");
+        Assert.DoesNotContain(play.Player.Script<PrintRightInput>().starcols, star => star.enabled);
+        play.Do(@"Manager04.BackBtnAction
 Manager04.OnUpRegiSide
 Manager04.OnUpRegiSide
 Manager04.BackBtnAction
@@ -173,7 +179,7 @@ Manager04.BackBtnAction
 wait 3
 Manager04.BackBtnAction
 wait 2")
-            .Shows("rod1[0] off", "rod1[1] on", "st04up.protractoruse on", "nums[1] shows sprite[2]", "st04up.printans on",
+            .Shows("rod1[0] off", "rod1[1] on", "st04up.protractoruse on", "nums[1] shows sprite[2]", "st04up.printans on", "marus[0] on", "marus[3] on", "marus[6] on",
                 "ui.text = \"ステージ04セリフ 10\"", "[items: 0 small_item_panda | up: small_item_panda | screen: 0]",
                 "[items: 0 small_item_panda, 1 small_item_battery_2_st04 | up: small_item_battery_2_st04 | screen: 0]",
                 "st04up.pandabat on", "st04tween.pandaarm tween forward", "ui.text = \"ステージ04セリフ 0\"",
@@ -259,11 +265,12 @@ wait 2")
     }
 
     [Fact]
-    public void Stage06KeypadFiresItsEventOnTheRightSixTaps()
+    public void Stage06KeypadFiresItsEventOnceOnTheRightSixTaps()
     {
-        new Play("Stage06", "InputSt06.OnBtn 0\nwait 0.5\nInputSt06.OnBtn 2\nwait 0.5\nInputSt06.OnBtn 1\nwait 0.5\n"
-            + "InputSt06.OnBtn 2\nwait 0.5\nInputSt06.OnBtn 0\nwait 0.5\nInputSt06.OnBtn 1\nwait 0.5")
-            .Shows("event InputSt06.okevent");
+        string taps = "InputSt06.OnBtn 0\nwait 0.5\nInputSt06.OnBtn 2\nwait 0.5\nInputSt06.OnBtn 1\nwait 0.5\n"
+            + "InputSt06.OnBtn 2\nwait 0.5\nInputSt06.OnBtn 0\nwait 0.5\nInputSt06.OnBtn 1\nwait 0.5\n";
+        Play play = new Play("Stage06", taps + "InputSt06.Init\n" + taps).Shows("btns[0] on", "btns[0] off", "event InputSt06.okevent");
+        Assert.Single(play.Lines, line => line == "event InputSt06.okevent");
     }
 
     [Fact]
@@ -340,8 +347,9 @@ wait 2")
     [Fact]
     public void ShelvesOpenAndClose()
     {
-        new Play("Stage06", "Scr01Shelf.OnTopShelfDoor\nScr01Shelf.OnTopShelfDoor\nScr01Shelf.OnBtmShelfDoor")
+        Play play = new Play("Stage06", "set Scr01Shelf.topdoor x\nScr01Shelf.OnTopShelfDoor\nScr01Shelf.OnTopShelfDoor\nScr01Shelf.OnBtmShelfDoor")
             .Shows("topdoor off", "topopen on", "topdoor on", "topopen off", "btmdoor off", "btmopen on");
+        Assert.StartsWith("? set Scr01Shelf.topdoor x: ", play.Lines[1]);
         new Play("Stage07", "LoftShelf.OnTopShelf\nLoftShelf.OnLeftShelf\nLoftShelf.OnRightShelf\nLoftShelf.OnTopShelf\nLoftShelf.LoftShelfInit")
             .Shows("shelftopopen on", "shelfleftopen on", "shelfrightopen on", "shelftopopen off", "shelfleftopen off", "shelfrightopen off");
     }
@@ -349,8 +357,10 @@ wait 2")
     [Fact]
     public void NameEntrySavesTheTrimmedNameOrNoName()
     {
-        new Play("Title", "Name_KeyBoard.TextCheck\nName_KeyBoard.TextInput たろう\u3000 \nName_KeyBoard.TextCheck")
-            .Shows("PlayerPrefs キャラ名 = 名無し", "event Name_KeyBoard.Ok", "PlayerPrefs キャラ名 = たろう", "event Name_KeyBoard.Ok");
+        new Play("Title", "Name_KeyBoard.TextCheck\nName_KeyBoard.TextInput たろう\u3000 \nName_KeyBoard.TextCheck\n"
+            + "Name_KeyBoard.TextInput \u3000 \nName_KeyBoard.TextCheck")
+            .Shows("PlayerPrefs キャラ名 = 名無し", "event Name_KeyBoard.Ok", "PlayerPrefs キャラ名 = たろう", "event Name_KeyBoard.Ok",
+                "PlayerPrefs キャラ名 = 名無し");
     }
 
     [Fact]
@@ -363,9 +373,12 @@ wait 2")
     [Fact]
     public void RecommendedAppsPanel()
     {
-        new Play("Title", "OsusumePack.EnableDisplay\nOsusumePack.Display\nOsusumePack.LoadUniWebView\nOsusumePack.Close")
-            .Shows("log: ActAd: dont Displayed", "OsusumePack.EnableDisplay returns False", "frame on", "webview shown")
-            .Lacks("webview hidden");
+        Play play = new Play("Title", "OsusumePack.EnableDisplay\nOsusumePack.Display\nset OsusumePack.rate 10\nOsusumePack.EnableDisplay\n"
+            + "OsusumePack.Display\nOsusumePack.Close\nOsusumePack.LoadUniWebView")
+            .Shows("frame off", "OsusumePack.EnableDisplay returns False",
+                "webview loads " + ServerExamination.BaseURL + "osusume/osusumepack.php?fid=10229&os=android&version=100&unique_id=",
+                "OsusumePack.EnableDisplay returns True", "frame on", "webview shown", "frame off", "webview hidden", "frame on");
+        Assert.Single(play.Lines, line => line == "log: ActPackage--->Display start!!!!!!!");
     }
 
     [Fact]
@@ -431,7 +444,8 @@ wait 5")
     [Fact]
     public void CheckIntegerIsTrueWhenAnyValueMatches()
     {
-        new Play("Title", "GameExtension.CheckInteger 3 1 3 2\nGameExtension.CheckInteger 4 1 3 2\nGameExtension.CheckInteger 3")
-            .Shows("GameExtension.CheckInteger returns True", "GameExtension.CheckInteger returns False", "GameExtension.CheckInteger returns False");
+        Assert.True(GameExtension.CheckInteger(3, 1, 3, 2));
+        Assert.False(GameExtension.CheckInteger(4, 1, 3, 2));
+        Assert.False(GameExtension.CheckInteger(3));
     }
 }

@@ -1,9 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Threading;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The rules and error paths that the jobs rest on: keypad resets, the battery swap, the item box,
-/// the up-screen history and the keyboards' fail paths.
+/// the up-screen history, the keyboards' fail paths and the stage clear's request.
 /// </summary>
 public class RuleTests
 {
@@ -82,5 +87,36 @@ public class RuleTests
         new Play("Stage07", "set Gimmic_Keyboard_St07.init_text もう一度\nManager07.OnUpItemMathBoxInput\nGimmic_Keyboard_St07.TextInput 1111\n"
             + "Gimmic_Keyboard_St07.TextCheck\nset Gimmic_Keyboard_St07.answer_textA 1111\nGimmic_Keyboard_St07.TextCheck")
             .Shows("keyinput on", "ui.text = \"共通セリフ 4\"", "keyinput off", "input_label = \"もう一度\"", "st07up.inputtext on");
+    }
+
+    [Fact]
+    public void PipedPlayEndsOnlyWhenTheClearRequestIsAnswered()
+    {
+        WWW.Finish();
+        HttpListener server = new HttpListener();
+        server.Prefixes.Add(ServerExamination.BaseURL);
+        server.Start();
+        string received = null;
+        server.GetContextAsync().ContinueWith(request =>
+        {
+            Thread.Sleep(300);
+            received = request.Result.Request.Url.PathAndQuery;
+            request.Result.Response.Close();
+        });
+        TextReader input = Console.In;
+        TextWriter output = Console.Out;
+        Console.SetIn(new StringReader(JobTests.Stage01ToItsEndingText + "\nManager01.BackBtnAction"));
+        Console.SetOut(TextWriter.Null);
+        try
+        {
+            ScenePlayer.Main(new[] { "Stage01" });
+        }
+        finally
+        {
+            Console.SetIn(input);
+            Console.SetOut(output);
+            server.Stop();
+        }
+        Assert.Equal("/clear.php?stage=Stage01&unique_id=", received);
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's objects and components. What a player would see changing (an object turned
-// on or off, a sprite shown, particles, an object moved) is printed as one line.
+// Stand-in for Unity's objects and components. What a player would see changing (an object or a
+// sprite renderer turned on or off, a sprite shown, particles, an object moved) is printed as one line.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,8 +88,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 localPosition { get; set; }
-
         public Vector3 localEulerAngles { get; set; }
 
         public Vector3 forward => new Vector3(0, 0, 1);
@@ -97,7 +95,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
+        public virtual bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -127,6 +125,20 @@ namespace UnityEngine
     public class SpriteRenderer : Behaviour
     {
         Sprite shown;
+        bool on = true;
+
+        public override bool enabled
+        {
+            get => on;
+            set
+            {
+                if (on != value)
+                {
+                    on = value;
+                    Engine.Print(name + (value ? " on" : " off"));
+                }
+            }
+        }
 
         public Sprite sprite
         {

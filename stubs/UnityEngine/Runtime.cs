@@ -95,19 +95,22 @@ namespace UnityEngine
     public class WWW : IEnumerator
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        static readonly List<Task> requests = new List<Task>();
         readonly Task<string> request;
 
         public WWW(string url)
         {
             Engine.Print("GET " + url);
             request = client.GetStringAsync(url);
+            requests.Add(request);
         }
 
-        public bool isDone => request.IsCompleted;
+        /// <summary>Lets the requests still under way finish, failed or not; the scene player calls it at the end of input.</summary>
+        public static void Finish() => Task.WhenAll(requests).ContinueWith(t => { }).Wait();
 
         object IEnumerator.Current => null;
 
-        bool IEnumerator.MoveNext() => !isDone;
+        bool IEnumerator.MoveNext() => !request.IsCompleted;
 
         void IEnumerator.Reset()
         {
