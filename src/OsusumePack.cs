@@ -14,6 +14,7 @@ public class OsusumePack : MonoBehaviour
 	private bool autoshow;
 	[SerializeField]
 	private int rate;
+	[SerializeField]
 	private string installed;
 
 	InstallCheckPlugin ic;
