@@ -28,12 +28,11 @@ public class InputSt01 : MonoBehaviour
 	public InputSt01()
 	{
 		pushes = new List<int> ();
-		List<int> lst = new List<int> ();
-		lst.Add (1);
-		lst.Add (3);
-		lst.Add (2);
-		lst.Add (0);
-		answers = lst;
+		answers = new List<int> ();
+		answers.Add (1);
+		answers.Add (3);
+		answers.Add (2);
+		answers.Add (0);
 	}
 	public void OnInit()
 	{

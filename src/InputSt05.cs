@@ -17,18 +17,16 @@ public class InputSt05 : MonoBehaviour {
     bool isclear;
 
     public InputSt05() {
-        List<int> pu = new List<int>();
-        pu.Add(0);
-        pu.Add(0);
-        pu.Add(0);
-        pu.Add(0);
-        pushes = pu;
-        List<int> an = new List<int>();
-        an.Add(9);
-        an.Add(4);
-        an.Add(7);
-        an.Add(6);
-        answers = an;
+        pushes = new List<int>();
+        pushes.Add(0);
+        pushes.Add(0);
+        pushes.Add(0);
+        pushes.Add(0);
+        answers = new List<int>();
+        answers.Add(9);
+        answers.Add(4);
+        answers.Add(7);
+        answers.Add(6);
     }
 
     public void OnBtn(int num) {

@@ -21,14 +21,13 @@ public class InputSt06 : MonoBehaviour {
 
     public InputSt06() {
         pushes = new List<int>();
-        List<int> an = new List<int>();
-        an.Add(0);
-        an.Add(2);
-        an.Add(1);
-        an.Add(2);
-        an.Add(0);
-        an.Add(1);
-        answers = an;
+        answers = new List<int>();
+        answers.Add(0);
+        answers.Add(2);
+        answers.Add(1);
+        answers.Add(2);
+        answers.Add(0);
+        answers.Add(1);
     }
 
     /// <summary>

@@ -138,8 +138,7 @@ public class OsusumePack : MonoBehaviour
 
 	private string GetAccessURL()
 	{
-		string actno = string.Empty;
-		actno = "10229"; //本番アクトNo
+		string actno = "10229"; //本番アクトNo
 		string url = 
 		PublicMethod.StringBuild(
 			ServerExamination.BaseURL,"osusume/osusumepack.php","?fid=",

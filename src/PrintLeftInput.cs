@@ -20,16 +20,14 @@ public class PrintLeftInput : MonoBehaviour {
     bool isclear;
 
     public PrintLeftInput() {
-        List<int> pu = new List<int>();
-        pu.Add(0);
-        pu.Add(0);
-        pu.Add(0);
-        pushes = pu;
-        List<int> an = new List<int>();
-        an.Add(1);
-        an.Add(2);
-        an.Add(0);
-        answers = an;
+        pushes = new List<int>();
+        pushes.Add(0);
+        pushes.Add(0);
+        pushes.Add(0);
+        answers = new List<int>();
+        answers.Add(1);
+        answers.Add(2);
+        answers.Add(0);
     }
 
     public void OnBtn(int num) {
