@@ -85,12 +85,6 @@ public class Manager01 : GameManager
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null)
     {
         base.Gimmic(obj3d, obj2d);
-        string name3d = string.Empty;
-        string name2d = string.Empty;
-        if(obj3d != null)
-        name3d = obj3d.name;
-        if(obj2d != null)
-        name2d = obj2d.name;
     }
 
     public override void LocationEvent(int screen_num)

@@ -91,13 +91,8 @@ public class Manager04 : GameManager {
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null) {
         base.Gimmic(obj3d, obj2d);
 
-        string gimmickname = string.Empty, objecname = string.Empty;
-        if (obj3d != null) {
-            gimmickname = obj3d.name;
-        }
         if (obj2d != null) {
-            objecname = obj2d.name;
-            Debug.Log(objecname);
+            Debug.Log(obj2d.name);
         }
     }
 

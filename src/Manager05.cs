@@ -77,14 +77,6 @@ public class Manager05 : GameManager {
 
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null) {
         base.Gimmic(obj3d, obj2d);
-
-        string gimmickname = string.Empty, objecname = string.Empty;
-        if (obj3d != null) {
-            gimmickname = obj3d.name;
-        }
-        if (obj2d != null) {
-            objecname = obj2d.name;
-        }
     }
 
     public override void LocationEvent(int screen_num) {

@@ -75,16 +75,6 @@ public class Manager07 : GameManager
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null)
     {
         base.Gimmic(obj3d, obj2d);
-        string gimmicname_3d = string.Empty;
-        string gimmicname_2d = string.Empty;
-        if (obj3d != null)
-        {
-            gimmicname_3d = obj3d.name;
-        }
-        if (obj2d != null)
-        {
-            gimmicname_2d = obj2d.name;
-        }
     }
 
     //-------------------Screen_* →　Screen_*　の間に実行される処理--------------------//

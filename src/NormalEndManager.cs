@@ -54,17 +54,6 @@ public class NormalEndManager : GameManager
 	protected override void Gimmic(Transform obj3d = null, Transform obj2d = null)
 	{
 		base.Gimmic(obj3d, obj2d);
-
-		string obj3dname = string.Empty;
-		string obj2dname = string.Empty;
-		if(obj3d != null)
-		{
-			obj3dname = obj3d.name;
-		}
-		if(obj2d != null)
-		{
-			obj2dname = obj2d.name;
-		}
 	}
 
 	public override void LocationEvent(int screen_num)
