@@ -428,11 +428,11 @@ public class Manager03 : GameManager
         }
         else
         {
-            // Range with ints excludes the upper bound, so a is 0 or 1 and each line shows about
-            // half the time.
-            int a = UnityEngine.Random.Range(0,2);
+            // Range with ints excludes the upper bound, so pick is 0 or 1 and each line shows
+            // about half the time.
+            int pick = UnityEngine.Random.Range(0,2);
             UpscreenShow("Up_Text","upscreen", false);
-            if( a == 0)
+            if( pick == 0)
             {
                 TextShow("かいぶつセリフ", 0);
             }

@@ -297,10 +297,10 @@ public class Manager04 : GameManager {
             TextShow("ステージ04セリフ", 0);
             clearcnt++;
         } else {
-            // The int overload of Random.Range excludes its maximum, so con is 0 or 1.
-            int con = UnityEngine.Random.Range(0, 2);
+            // The int overload of Random.Range excludes its maximum, so pick is 0 or 1.
+            int pick = UnityEngine.Random.Range(0, 2);
             UpscreenShow("Up_Text", "upscreen", false);
-            if(con == 0) {
+            if(pick == 0) {
                 TextShow("かいぶつセリフ", 0);
             }else {
                 TextShow("かいぶつセリフ", 2);

@@ -350,9 +350,9 @@ public class Manager05 : GameManager {
             TextShow("ステージ05セリフ", 0);
             clearcnt++;
         } else {
-            int con = UnityEngine.Random.Range(0, 2);
+            int pick = UnityEngine.Random.Range(0, 2);
             UpscreenShow("Up_Text", "upscreen", false);
-            if (con == 0) {
+            if (pick == 0) {
                 TextShow("かいぶつセリフ", 0);
             } else {
                 TextShow("かいぶつセリフ", 2);

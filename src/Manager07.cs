@@ -526,9 +526,9 @@ public class Manager07 : GameManager
             else
             {
                 // Random.Range with int arguments excludes the upper bound, so this gives 0 or 1.
-                int kaisu = Random.Range(0, 2);
+                int pick = Random.Range(0, 2);
                 UpscreenShow("Up_Text", "upscreen", false);
-                if (kaisu == 0)
+                if (pick == 0)
                 {
                     TextShow("かいぶつセリフ", 0, true);
                 }
@@ -540,9 +540,9 @@ public class Manager07 : GameManager
         }
         else
         {
-            int kaisu = Random.Range(0, 2);
+            int pick = Random.Range(0, 2);
             UpscreenShow("Up_Text", "upscreen", false);
-            if (kaisu == 0)
+            if (pick == 0)
             {
                 TextShow("かいぶつセリフ", 0, true);
             }

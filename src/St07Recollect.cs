@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Plays the memory sequence. Each tap on recllecol hides one label and IReollectAfter shows the
+/// Plays the memory sequence. Each tap on recllecol hides one label and IRecollectAfter shows the
 /// next, for 11 taps in total (0 through 10), then finishevent fires.
 /// </summary>
 public class St07Recollect : MonoBehaviour
@@ -56,7 +56,7 @@ public class St07Recollect : MonoBehaviour
     public void OnRecollectBase()
     {
         // The collider is turned off on each tap so a second tap cannot advance two steps before
-        // the next label appears. IReollectAfter turns it back on.
+        // the next label appears. IRecollectAfter turns it back on.
         recllecol.SetActive(false);
 
         // Images are paired with labels: image 0 covers labels 0 and 1, image 1 covers 2 to 4,
@@ -68,13 +68,13 @@ public class St07Recollect : MonoBehaviour
                 recolles[0].PlayReverse();
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 1:
                 //詳細記憶再生
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 2:
                 //詳細記憶再生
@@ -82,46 +82,46 @@ public class St07Recollect : MonoBehaviour
                 ribbon2.PlayForward();
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 3:
                 //詳細記憶再生
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 4:
                 //詳細記憶再生
                 recolles[1].PlayReverse();
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 5:
                 //詳細記憶再生
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 6:
                 //詳細記憶再生
                 recolles[2].PlayReverse();
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 7:
                 //詳細記憶再生
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 8:
                 //詳細記憶再生
                 recolles[3].PlayReverse();
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 9:
                 //詳細記憶再生
@@ -129,13 +129,13 @@ public class St07Recollect : MonoBehaviour
                 mozyaface2.PlayForward();
                 reclabels[recollectcnt].PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             case 10:
                 //詳細記憶再生
                 mozyaface2.PlayReverse();
                 recollectcnt++;
-                StartCoroutine(IReollectAfter());
+                StartCoroutine(IRecollectAfter());
                 break;
             // Later taps do nothing, and the collider stays off after the final step.
             default:
@@ -143,7 +143,7 @@ public class St07Recollect : MonoBehaviour
         }
     }
 
-    System.Collections.IEnumerator IReollectAfter()
+    System.Collections.IEnumerator IRecollectAfter()
     {
         // The final step waits only 0.2 s, because the count 11 branch adds its own fade timing.
         if (recollectcnt == 11)
