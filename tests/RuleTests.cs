@@ -7,8 +7,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules and error paths that the jobs rest on: keypad resets, the battery swap, the item box,
-/// the up-screen history, the keyboards' fail paths and the stage clear's request.
+/// The rules and error paths that the play-throughs rest on: keypad resets, the battery swap, the
+/// item box, the up-screen history, the keyboards' fail paths and the stage clear's request.
 /// </summary>
 public class RuleTests
 {
@@ -105,7 +105,7 @@ public class RuleTests
         });
         TextReader input = Console.In;
         TextWriter output = Console.Out;
-        Console.SetIn(new StringReader(JobTests.Stage01ToItsEndingText + "\nManager01.BackBtnAction"));
+        Console.SetIn(new StringReader(PlayThroughTests.Stage01ToItsEndingText + "\nManager01.BackBtnAction"));
         Console.SetOut(TextWriter.Null);
         try
         {

@@ -2,11 +2,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One short test a job: each scene played from its start to its result, as a player types it.
+/// Each scene played from its start to its result, as a player types it.
 /// </summary>
-public class JobTests
+public class PlayThroughTests
 {
-    static string Cleared(string stage) => "GET http://localhost:8080/clear.php?stage=" + stage + "&unique_id=";
+    static string Cleared(string stage) => "GET " + ServerExamination.BaseURL + "clear.php?stage=" + stage + "&unique_id=";
 
     [Fact]
     public void Stage00ShowsTheMoveToolAndGivesTheDuck()
